@@ -35,9 +35,9 @@ namespace Rendario.Applications.SAL.Infrastructure
                 throw new InvalidOperationException("Operation not available on this platform");
             }
 
-            // The returned task is discarded. An exception from startNotification faults the task
-            // unobserved and leaves State at ActionBeingExecuted.
-            Task.Factory.StartNew(SendStartActionComplete);            
+            // An exception from startNotification faults the task, which hands it to the exception
+            // policy, and leaves State at ActionBeingExecuted.
+            Task.Factory.StartNew(SendStartActionComplete).LogExceptions();
         }
 
         private void SendStartActionComplete()

@@ -32,9 +32,8 @@ namespace Rendario.Applications.SAL.Infrastructure
             // exceptions and extra properties are all left out.
             this.WriteDescription();
 
-            // Calling the base method still dispatches to the override below, because the method
-            // is virtual.
-            base.WriteException(this.Exception, null);
+            // The override below writes the message on the same line.
+            this.WriteException(this.Exception, null);
         }
 
         /// <summary>
