@@ -107,10 +107,12 @@ namespace Rendario.Applications.SAL.Infrastructure
         #region IControlItemFloat<T> Members
 
         /// <summary>
-        /// Does nothing, so the value and call type are ignored.
+        /// Sets the target value in T's unit through TargetValue, with its limit check; the call
+        /// type is ignored.
         /// </summary>
         public void SetTargetValue(double value, CallType type)
         {
+            this.TargetValue = (T)(QuantityDimensionCache.QuantityFrom(cache.Unit, value));
         }
 
         public virtual T TargetValue

@@ -105,10 +105,12 @@ namespace Rendario.Applications.SAL.Infrastructure
         #region IControlItemFloatPair<T> Members
 
         /// <summary>
-        /// Does nothing, so the values and call type are ignored.
+        /// Sets the target value through TargetValue, with its limit check; the call type is
+        /// ignored.
         /// </summary>
         public void SetTargetValue(T firstValue, T secondValue, CallType type)
         {
+            this.TargetValue = new Point<T>(firstValue, secondValue);
         }
 
         public virtual Point<T> TargetValue

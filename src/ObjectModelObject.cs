@@ -14,8 +14,8 @@ namespace Rendario.Applications.SAL.Infrastructure
         #region Member Variables
 
         /// <summary>
-        /// sessionInfo and objectModelObject are never filled from the object-based constructor, so
-        /// that path relies on lazy lookup just like the session path.
+        /// sessionInfo is never filled from the object-based constructor, which hands in the
+        /// object model object instead of a lazy lookup.
         /// </summary>
         private readonly string objectName;
         private readonly ISessionInformation sessionInfo;
@@ -43,11 +43,11 @@ namespace Rendario.Applications.SAL.Infrastructure
         }
 
 		/// <summary>
-		/// The object argument is not stored. OMObject still resolves through
-		/// GetObjectFromObjectModel.
+		/// The object argument is stored, so OMObject returns it on MTA threads without a lookup.
 		/// </summary>
 		protected ObjectModelObject(object objectModelObject, string objectName)
 		{
+			this.objectModelObject = objectModelObject;
 			this.objectName = objectName;
 		}
 
@@ -175,8 +175,8 @@ namespace Rendario.Applications.SAL.Infrastructure
         #endregion
 
         /// <summary>
-        /// Logs each lookup and returns null, so OMObject is always null here. The MTA branch
-        /// therefore repeats the lookup on every access.
+        /// Logs each lookup and returns null, so OMObject is null unless an object was handed in.
+        /// The MTA branch then repeats the lookup on every access.
         /// </summary>
         private object GetObjectFromObjectModel()
         {

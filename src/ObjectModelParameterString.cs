@@ -28,11 +28,11 @@ namespace Rendario.Applications.SAL.Infrastructure
         }
 
         /// <summary>
-        /// The int value is passed to the string constructor and would need conversion. The
-        /// lockObject assigned afterwards replaces the default lock.
+        /// The int value starts as its text. The lockObject assigned afterwards replaces the
+        /// default lock.
         /// </summary>
         public ObjectModelParameterString(ISessionInformation sessionInfo, string objectName, int initialActualValue, object lockObject)
-            : this(sessionInfo, objectName, initialActualValue)
+            : this(sessionInfo, objectName, initialActualValue.ToString())
         {
             this.lockObject = lockObject;
         }
