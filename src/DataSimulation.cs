@@ -201,9 +201,9 @@ namespace Rendario.Applications.SAL.Infrastructure
                                                          DciStrategy.FrameAccumulation);
             grabSettings.ReducedAreaRegion = scanning.ReducedAreaScanSettings.ScanArea;
 
-            // Unlike the overload that takes grabSettings, the image is neither scaled nor
-            // cropped, so its pixel size can differ from the ScanSize in the metadata.
-            return new AdornedImage(ImageList[beamType].Clone(), GetMemento(beamType, grabSettings), GetMetadata(beamType, grabSettings), String.Empty);
+            // Scaled and cropped to these settings, as the other overload does, so the image
+            // matches its metadata.
+            return new AdornedImage(FormatImage(ImageList[beamType].Clone(), grabSettings), GetMemento(beamType, grabSettings), GetMetadata(beamType, grabSettings), String.Empty);
         }
 
         /// <summary>
