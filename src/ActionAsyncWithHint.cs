@@ -35,8 +35,8 @@ namespace Rendario.Applications.SAL.Infrastructure
                 throw new InvalidOperationException("Operation not available on this platform");
             }
 
-            // An exception from startNotification faults the task, which hands it to the exception
-            // policy, and leaves State at ActionBeingExecuted.
+            // An exception from startNotification sets State back to ActionAvailable and faults the
+            // task, which hands it to the exception policy.
             Task.Factory.StartNew(SendStartActionComplete).LogExceptions();
         }
 
@@ -45,7 +45,15 @@ namespace Rendario.Applications.SAL.Infrastructure
             // State events are raised on a thread-pool thread, so handlers must marshal to the UI
             // thread themselves.
             State = ActionState.ActionBeingExecuted;
-            startNotification();
+            try
+            {
+                startNotification();
+            }
+            catch
+            {
+                State = ActionState.ActionAvailable;
+                throw;
+            }
             State = ActionState.ActionStartableSucceeded;
             State = ActionState.ActionAvailable;
         }

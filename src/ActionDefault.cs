@@ -53,10 +53,18 @@ namespace Rendario.Applications.SAL.Infrastructure
                 throw new InvalidOperationException("Operation not available on this platform");
             }
 
-            // Runs the notification synchronously on the caller's thread. If it throws, State
-            // stays ActionBeingExecuted and is not reset.
+            // Runs the notification synchronously on the caller's thread. If it throws, State goes
+            // back to ActionAvailable without ActionStartableSucceeded and the exception is rethrown.
             this.State = ActionState.ActionBeingExecuted;
-            this.startNotification();
+            try
+            {
+                this.startNotification();
+            }
+            catch
+            {
+                this.State = ActionState.ActionAvailable;
+                throw;
+            }
             // Passes through Succeeded before going back to Available, so listeners see both
             // transitions in order.
             this.State = ActionState.ActionStartableSucceeded;
@@ -79,9 +87,10 @@ namespace Rendario.Applications.SAL.Infrastructure
 
         protected void OnIsStartableChanged(EventArgs<bool> e)
         {
-            if (this.IsStartableChanged != null)
+            EventHandler<EventArgs<bool>> handler = this.IsStartableChanged;
+            if (handler != null)
             {
-                this.IsStartableChanged(this, e);
+                handler(this, e);
             }
         }
 
@@ -92,9 +101,10 @@ namespace Rendario.Applications.SAL.Infrastructure
 
         protected void OnStateChanged(EventArgs<ActionState> e)
         {
-            if (this.StateChanged != null)
+            EventHandler<EventArgs<ActionState>> handler = this.StateChanged;
+            if (handler != null)
             {
-                this.StateChanged(this, e);
+                handler(this, e);
             }
         }
 
@@ -118,10 +128,9 @@ namespace Rendario.Applications.SAL.Infrastructure
 
 		public virtual void SetIsStartable(bool isStartable)
 		{
-			// The comparison uses the IsStartable property, which includes IsAvailable. While the
-			// action is unavailable, setting true stores the flag and raises an event, yet the
-			// property still reports false.
-			if (this.IsStartable != isStartable)
+			// The comparison uses the stored flag, not the IsStartable property, which includes
+			// IsAvailable, so a change made while the action is unavailable is kept.
+			if (this.isStartable != isStartable)
 			{
 				this.isStartable = isStartable;
 				OnIsStartableChanged(new EventArgs<bool>(this.isStartable));

@@ -34,6 +34,8 @@ namespace Rendario.Applications.SAL.Infrastructure
             : this(startNotification)
         {
             this.name = name;
+            // The first hint was set before the name was known.
+            this.SetIsStartable(false);
         }
 
         #endregion

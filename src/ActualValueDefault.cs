@@ -75,9 +75,10 @@ namespace Rendario.Applications.SAL.Infrastructure
                 if (!this.actualValue.Equals(value))
                 {
                     this.actualValue = value;
-                    if (this.ActualValueChanged != null)
+                    EventHandler<EventArgs<T>> handler = this.ActualValueChanged;
+                    if (handler != null)
                     {
-                        this.ActualValueChanged(this, new EventArgs<T>(this.actualValue));
+                        handler(this, new EventArgs<T>(this.actualValue));
                     }
                 }
             }

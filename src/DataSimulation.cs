@@ -114,6 +114,8 @@ namespace Rendario.Applications.SAL.Infrastructure
             using (RIPL ripl = new RIPL())
             {
                 RawImage result = ripl.Geometric.Scale(image, new System.Drawing.Size(grabSettings.ScanResolution.Width, grabSettings.ScanResolution.Height));
+                // The input is owned here and not needed once it has been scaled.
+                image.Dispose();
 
                 // For a reduced area acquisition, crop the scaled image to appear like a reduced area acquisition
                 if (grabSettings.ReducedAreaRegion != System.Windows.Rect.Empty)

@@ -126,8 +126,7 @@ namespace Rendario.Applications.SAL.Infrastructure
                 // Both bounds are inclusive, so Min and Max themselves are accepted.
                 if (value < this.logicalLimits.Min || value > this.logicalLimits.Max)
                 {
-                    // The formatted text goes into ParamName, not Message.
-                    throw new ArgumentOutOfRangeException(
+                    throw new ArgumentOutOfRangeException("value",
                         String.Format("value {0} not within logical limits (Min:{1} Max:{2})",
                         value, this.logicalLimits.Min, this.logicalLimits.Max));
                 }

@@ -125,7 +125,7 @@ namespace Rendario.Applications.SAL.Infrastructure
                     (value.X > this.logicalLimits.Max.X) ||
                     (value.Y > this.logicalLimits.Max.Y))
                 {
-                    throw new ArgumentOutOfRangeException("Given point is out of range.");
+                    throw new ArgumentOutOfRangeException("value", "Given point is out of range.");
                 }
                 this.targetValue = value;
             }

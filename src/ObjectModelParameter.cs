@@ -82,7 +82,7 @@ namespace Rendario.Applications.SAL.Infrastructure
                 if ((value < logicalLimits.Min) || (value > logicalLimits.Max))
                 {
                     // The value is left unchanged when this throws.
-                    throw new ArgumentOutOfRangeException(string.Format("value {0} not within logical limits (Min:{1} Max:{2})", value, logicalLimits.Min, logicalLimits.Max));
+                    throw new ArgumentOutOfRangeException("value", string.Format("value {0} not within logical limits (Min:{1} Max:{2})", value, logicalLimits.Min, logicalLimits.Max));
                 }
                 else
                 {
@@ -175,7 +175,7 @@ namespace Rendario.Applications.SAL.Infrastructure
                 // Inclusive bounds: Min and Max themselves are valid values.
                 if ((value < logicalLimits.Min) || (value > logicalLimits.Max))
                 {
-                    throw new ArgumentOutOfRangeException(string.Format("value {0} not within logical limits (Min:{1} Max:{2})", value, logicalLimits.Min, logicalLimits.Max));
+                    throw new ArgumentOutOfRangeException("value", string.Format("value {0} not within logical limits (Min:{1} Max:{2})", value, logicalLimits.Min, logicalLimits.Max));
                 }
                 else
                 {

@@ -101,9 +101,10 @@ namespace Rendario.Applications.SAL.Infrastructure
 
                 // The event is raised outside the lock so that handlers can read ActualValue
                 // without deadlocking. It is raised on the setter's thread.
-                if (valueChanged && (this.ActualValueChanged != null))
+                EventHandler<EventArgs<string>> handler = this.ActualValueChanged;
+                if (valueChanged && (handler != null))
                 {
-                    this.ActualValueChanged(this, new EventArgs<string>(value));
+                    handler(this, new EventArgs<string>(value));
                 }
             }
 		}

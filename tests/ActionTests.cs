@@ -19,6 +19,10 @@ namespace Rendario.Applications.SAL.Infrastructure.Tests
             action.Start();
 
             Assert.Equal(new[] { "ActionBeingExecuted", "run in ActionBeingExecuted", "ActionStartableSucceeded", "ActionAvailable" }, seen);
+
+            var failing = new ActionDefault(() => { throw new TimeoutException("stage stuck"); });
+            Assert.Throws<TimeoutException>(() => failing.Start());
+            Assert.Equal(ActionState.ActionAvailable, failing.State);
         }
 
         [Fact]
@@ -40,9 +44,13 @@ namespace Rendario.Applications.SAL.Infrastructure.Tests
 
             action.SetIsStartable(true);
             action.SetIsStartable(true);
-
             Assert.True(action.IsStartable);
-            Assert.Equal(new[] { true }, raised);
+
+            action.IsAvailable = false;
+            action.SetIsStartable(false);
+            action.IsAvailable = true;
+            Assert.False(action.IsStartable);
+            Assert.Equal(new[] { true, false }, raised);
         }
 
         [Fact]

@@ -27,6 +27,10 @@ namespace Rendario.Applications.SAL.Infrastructure.Tests
                 Assert.Equal(new System.Drawing.Size(512, 384), image.Size);
             }
 
+            RawImage input = DataSimulation.GetImage(BeamType.Ion);
+            DataSimulation.FormatImage(input, settings).Dispose();
+            Assert.Null(input.Bitmap);
+
             settings.ReducedAreaRegion = new Rect(0.25, 0.5, 0.5, 0.25);
             using (RawImage image = DataSimulation.GetImage(BeamType.Ion, settings))
             {

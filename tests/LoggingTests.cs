@@ -124,7 +124,7 @@ namespace Rendario.Applications.SAL.Infrastructure.Tests
                 action.StartAsync();
 
                 Assert.True(SpinWait.SpinUntil(() => log.Lines.Any(line => line.StartsWith("SalInterfaceExceptionPolicy: ") && line.Contains("stage stuck")), 5000));
-                Assert.Equal(ActionState.ActionBeingExecuted, action.State);
+                Assert.Equal(ActionState.ActionAvailable, action.State);
             }
         }
     }
