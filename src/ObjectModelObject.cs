@@ -149,7 +149,7 @@ namespace Rendario.Applications.SAL.Infrastructure
                                               logParametersMessage);
             // Written under the "MethodInvocation" category, so the logging configuration routes
             // it separately from the lookup log.
-            Logger.Write(logMessage, "MethodInvocation", LoggingDefinitions.GetSalOriginator());
+            Logger.Write(logMessage, LoggingDefinitions.Categories.MethodInvocation, LoggingDefinitions.GetSalOriginator());
         }
 
 
@@ -162,14 +162,14 @@ namespace Rendario.Applications.SAL.Infrastructure
         {
             string logMessage = String.Format("ObjectModel call: {0}.{1} get:{2}", 
                 this.objectName, propertyName, valueMsg);
-            Logger.Write(logMessage, "MethodInvocation", LoggingDefinitions.GetSalOriginator());
+            Logger.Write(logMessage, LoggingDefinitions.Categories.MethodInvocation, LoggingDefinitions.GetSalOriginator());
         }
 
         protected void LogObjectModelPropertySet(string propertyName, string valueMsg)
         {
             string logMessage = String.Format("ObjectModel call: {0}.{1} = {2}",
                 this.objectName, propertyName, valueMsg);
-            Logger.Write(logMessage, "MethodInvocation", LoggingDefinitions.GetSalOriginator());
+            Logger.Write(logMessage, LoggingDefinitions.Categories.MethodInvocation, LoggingDefinitions.GetSalOriginator());
         }
 
         #endregion

@@ -60,7 +60,7 @@ namespace Rendario.Applications.SAL.Infrastructure
 				// Each exception is handled under the "SalInterfaceExceptionPolicy" policy. Any
 				// rethrow the policy recommends is ignored here.
 				foreach (var exception in aggrException.InnerExceptions)
-					Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.ExceptionPolicy.HandleException(exception, "SalInterfaceExceptionPolicy");
+					Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.ExceptionPolicy.HandleException(exception, EnterpriseLibraryDefinitions.SalInterfaceExceptionPolicy);
 			},
 			System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
         }
