@@ -11,9 +11,9 @@ namespace Rendario.Applications.SAL.Infrastructure
 {
     public static partial class DataSimulation
     {
-        static readonly RawImage RendarioElectronRawImage = new RawImage(Rendario.Applications.SAL.Infrastructure.Resource.rendario_electron1_1024);
-        static readonly RawImage RendarioIonRawImage = new RawImage(Rendario.Applications.SAL.Infrastructure.Resource.rendario_ion1_1024);
-        static readonly RawImage RendarioInfraredRawImage = new RawImage(Rendario.Applications.SAL.Infrastructure.Resource.rendario_optical);
+        static readonly RawImage RendarioElectronRawImage = new RawImage(Resource.rendario_electron1_1024);
+        static readonly RawImage RendarioIonRawImage = new RawImage(Resource.rendario_ion1_1024);
+        static readonly RawImage RendarioInfraredRawImage = new RawImage(Resource.rendario_optical);
         static readonly IMicroscope Microscope = Rendario.Applications.SAL.Microscope.GetMicroscopeInterface();
 
 
@@ -63,17 +63,17 @@ namespace Rendario.Applications.SAL.Infrastructure
         /// Matching ignores case and tests "electronbeam" first; a name matching none of the three
         /// patterns leaves DwellTimes unchanged.
         /// </summary>
-        public static void UpdateDwellTimes(string obj, Time value)
+        public static void UpdateDwellTimes(string objectName, Time value)
         {
-            if (obj.ToLower().Contains("electronbeam"))
+            if (objectName.ToLower().Contains("electronbeam"))
             {
                 DwellTimes[BeamType.Electron] =  value;
             }
-            else if(obj.ToLower().Contains("ionbeam"))
+            else if(objectName.ToLower().Contains("ionbeam"))
             {
                 DwellTimes[BeamType.Ion] = value;
             }
-            else if (obj.ToLower().Contains("infrared"))
+            else if (objectName.ToLower().Contains("infrared"))
             {
                 DwellTimes[BeamType.Infrared] = value;
             }
@@ -83,17 +83,17 @@ namespace Rendario.Applications.SAL.Infrastructure
         /// Returns BeamType.All when no pattern matches; passing that to the image methods makes
         /// CheckBeam throw.
         /// </summary>
-        public static BeamType DetermineBeamtype(string obj)
+        public static BeamType DetermineBeamtype(string objectName)
         {
-            if (obj.ToLower().Contains("electronbeam"))
+            if (objectName.ToLower().Contains("electronbeam"))
             {
                 return BeamType.Electron;
             }
-            if (obj.ToLower().Contains("ionbeam"))
+            if (objectName.ToLower().Contains("ionbeam"))
             {
                 return BeamType.Ion;
             }
-            if (obj.ToLower().Contains("infrared"))
+            if (objectName.ToLower().Contains("infrared"))
             {
                 return BeamType.Infrared;
             }
@@ -102,7 +102,7 @@ namespace Rendario.Applications.SAL.Infrastructure
 
         public static System.Drawing.Bitmap GetElectronImage()
         {
-            return Rendario.Applications.SAL.Infrastructure.Resource.rendario_electron1_1024;
+            return Resource.rendario_electron1_1024;
         }
 
         /// <summary>
@@ -233,15 +233,15 @@ namespace Rendario.Applications.SAL.Infrastructure
             // The height keeps square pixels: a 100 µm field at 1000x500 gives 0.1 µm per pixel
             // and therefore a 50 µm height.
             Length scanFieldHeight = ((scanFieldWidth / grabSettings.ScanResolution.Width) * grabSettings.ScanResolution.Height);
-            double fovWidth = (scanFieldWidth / grabSettings.ScanResolution.Width).Value;
-            double fovHeight = (scanFieldHeight / grabSettings.ScanResolution.Height).Value;
+            double pixelWidth = (scanFieldWidth / grabSettings.ScanResolution.Width).Value;
+            double pixelHeight = (scanFieldHeight / grabSettings.ScanResolution.Height).Value;
 
             metadataQuantified.Acquisition.BeamType = beamType;
 
             metadataQuantified.ScanSettings.ScanSize = new System.Drawing.Size(grabSettings.ScanResolution.Width, grabSettings.ScanResolution.Height);
             metadataQuantified.Optics.ScanFieldOfView = new Rendario.Common.Quantities.Point<Length>(new Length(scanFieldWidth.Value), new Length(scanFieldHeight.Value));
             metadataQuantified.ScanSettings.DwellTime = grabSettings.DwellTime;
-            metadataQuantified.BinaryResult.PixelSize = new Point<Quantity>(new Length(fovWidth), new Length(fovHeight));
+            metadataQuantified.BinaryResult.PixelSize = new Point<Quantity>(new Length(pixelWidth), new Length(pixelHeight));
             metadataQuantified.BinaryResult.FilterFrameCount = grabSettings.NumberOfFrames;
             if (grabSettings.ReducedAreaRegion.IsEmpty)
             {
@@ -260,10 +260,10 @@ namespace Rendario.Applications.SAL.Infrastructure
                 // Any component outside 0..1 is clamped to 0 or 1; otherwise the pixel-rounded
                 // crop size is divided by the scan size, so the ratio matches what FormatImage
                 // actually cropped.
-                RectangleR acquisitionArea = new RectangleR((Ratio)(double)((grabSettings.ReducedAreaRegion.Left > 1.0) ? 1.0 : ((grabSettings.ReducedAreaRegion.Left < 0.0) ? 0.0 : (double)rect.X / (double)metadataQuantified.ScanSettings.ScanSize.Width)),
-                                                            (Ratio)(double)((grabSettings.ReducedAreaRegion.Top > 1.0) ? 1.0 : ((grabSettings.ReducedAreaRegion.Top < 0.0) ? 0.0 : (double)rect.Y / (double)metadataQuantified.ScanSettings.ScanSize.Height)),
-                                                            (Ratio)(double)((grabSettings.ReducedAreaRegion.Width > 1.0) ? 1.0 : ((grabSettings.ReducedAreaRegion.Width < 0.0) ? 0.0 : (double)rect.Width / (double)metadataQuantified.ScanSettings.ScanSize.Width)),
-                                                            (Ratio)(double)((grabSettings.ReducedAreaRegion.Height > 1.0) ? 1.0 : ((grabSettings.ReducedAreaRegion.Height < 0.0) ? 0.0 : (double)rect.Height / (double)metadataQuantified.ScanSettings.ScanSize.Height)));
+                RectangleR acquisitionArea = new RectangleR((Ratio)((grabSettings.ReducedAreaRegion.Left > 1.0) ? 1.0 : ((grabSettings.ReducedAreaRegion.Left < 0.0) ? 0.0 : (double)rect.X / (double)metadataQuantified.ScanSettings.ScanSize.Width)),
+                                                            (Ratio)((grabSettings.ReducedAreaRegion.Top > 1.0) ? 1.0 : ((grabSettings.ReducedAreaRegion.Top < 0.0) ? 0.0 : (double)rect.Y / (double)metadataQuantified.ScanSettings.ScanSize.Height)),
+                                                            (Ratio)((grabSettings.ReducedAreaRegion.Width > 1.0) ? 1.0 : ((grabSettings.ReducedAreaRegion.Width < 0.0) ? 0.0 : (double)rect.Width / (double)metadataQuantified.ScanSettings.ScanSize.Width)),
+                                                            (Ratio)((grabSettings.ReducedAreaRegion.Height > 1.0) ? 1.0 : ((grabSettings.ReducedAreaRegion.Height < 0.0) ? 0.0 : (double)rect.Height / (double)metadataQuantified.ScanSettings.ScanSize.Height)));
                 metadataQuantified.BinaryResult.AcquisitionArea = acquisitionArea;
             }
 
@@ -284,14 +284,11 @@ namespace Rendario.Applications.SAL.Infrastructure
         {
             // The resource holds Base64-encoded XML for a serialized MementoItemCollection; each
             // call deserializes a fresh, independent instance.
-            string mementoAsString = Resource.MementoString;
-            System.Xml.Serialization.XmlSerializer s1 = new System.Xml.Serialization.XmlSerializer(typeof(MementoItemCollection));
-            System.IO.MemoryStream stream = new System.IO.MemoryStream(Convert.FromBase64String(mementoAsString));
+            System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(MementoItemCollection));
+            System.IO.MemoryStream stream = new System.IO.MemoryStream(Convert.FromBase64String(Resource.MementoString));
 
-            MementoItemCollection mementoItemCollection = (MementoItemCollection)s1.Deserialize(stream);
-            Memento result = new Memento(mementoItemCollection);
-            
-            return result;
+            MementoItemCollection mementoItemCollection = (MementoItemCollection)serializer.Deserialize(stream);
+            return new Memento(mementoItemCollection);
         }
 
         private static void CheckBeam(BeamType beamType)
