@@ -30,8 +30,8 @@ namespace Rendario.Applications.SAL.Infrastructure
             this.targetValue = (T)(QuantityDimensionCache.QuantityFrom(cache.Unit, 0));
             this.logicalLimits = new Limits<T>((T)(QuantityDimensionCache.QuantityFrom(cache.Unit, 0)), (T)(QuantityDimensionCache.QuantityFrom(cache.Unit, 1)));
 		}
-		public ObjectModelControlItemFloat(object theObject, string objectName)
-			: base(theObject, objectName)
+		public ObjectModelControlItemFloat(object objectModelObject, string objectName)
+			: base(objectModelObject, objectName)
 		{
             this.targetValue = (T)(QuantityDimensionCache.QuantityFrom(cache.Unit, 0));
             this.logicalLimits = new Limits<T>((T)(QuantityDimensionCache.QuantityFrom(cache.Unit, 0)), (T)(QuantityDimensionCache.QuantityFrom(cache.Unit, 1)));

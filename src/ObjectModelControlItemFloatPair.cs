@@ -43,11 +43,11 @@ namespace Rendario.Applications.SAL.Infrastructure
         /// <summary>
         /// Constructor with an initial target value and logical limits.
         /// </summary>
-        public ObjectModelControlItemFloatPair(ISessionInformation sessionInfo, string objectName, Point<T> initialTargetvalue, Limits<Point<T>> limits)
+        public ObjectModelControlItemFloatPair(ISessionInformation sessionInfo, string objectName, Point<T> initialTargetValue, Limits<Point<T>> limits)
             : base(sessionInfo, objectName)
         {
             // The initial value is not checked against the limits.
-            this.targetValue = initialTargetvalue;
+            this.targetValue = initialTargetValue;
             this.logicalLimits = limits;
         }
 

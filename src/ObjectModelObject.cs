@@ -102,7 +102,6 @@ namespace Rendario.Applications.SAL.Infrastructure
         /// </summary>
         private object GetObjectForSTAThread(Thread thread)
         {
-            object result;
             lock (this.threadMapLock)
             {
                 // If the map grows this large then do some clean up 
@@ -129,9 +128,8 @@ namespace Rendario.Applications.SAL.Infrastructure
                     this.threadOMObjectMap[thread] = this.GetObjectFromObjectModel();
                 }
 
-                result = this.threadOMObjectMap[thread];
+                return this.threadOMObjectMap[thread];
             }
-            return result;
         }
 
         #endregion

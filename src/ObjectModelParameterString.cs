@@ -75,14 +75,12 @@ namespace Rendario.Applications.SAL.Infrastructure
 		{
 			get
 			{
-                string returnValue;
                 // The read takes the same lock as the write, so a reader never sees a torn update
                 // across threads that share lockObject.
                 lock (this.lockObject)
                 {
-                    returnValue = this.actualValue;
+                    return this.actualValue;
                 }
-                return returnValue;
             }
 			set
 			{
